@@ -1,5 +1,4 @@
-// Stand-in for the Rewired input plug-in, which can't be had here: each player's controller is a map
-// from actions to keys, read through the Unity stand-in's Input.
+// Stand-in for the Rewired input plug-in, which can't be had here: controllers are key maps.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,6 +11,9 @@ namespace Rewired
     {
         public static PlayerHelper players = new();
 
+        /// <summary>
+        /// The list of players.
+        /// </summary>
         public class PlayerHelper
         {
             public List<Player> Players = new();
@@ -47,6 +49,9 @@ namespace Rewired
             return Input.GetKeyDown(keys[0]) ? 1f : keys.Length > 1 && Input.GetKeyDown(keys[1]) ? -1f : 0f;
         }
 
+        /// <summary>
+        /// The player's controllers.
+        /// </summary>
         public class ControllerHelper
         {
             public int joystickCount;

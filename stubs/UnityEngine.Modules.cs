@@ -1,5 +1,4 @@
-// Stand-in for Unity's UI, scene, video and TextMesh Pro modules, which can't be had here: the members
-// that the scripts and the start call.
+// Stand-in for Unity's UI, scene, video and TextMesh Pro modules, which can't be had here.
 using System;
 using System.Collections.Generic;
 
@@ -20,6 +19,9 @@ namespace UnityEngine.UI
     {
         public ButtonClickedEvent onClick = new();
 
+        /// <summary>
+        /// The calls a click runs.
+        /// </summary>
         public class ButtonClickedEvent
         {
             Action calls = delegate { };

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine, which can't be had here: the members that the scripts and the start
-// call, and a player loop that runs a frame a call. It renders nothing.
+// Stand-in for the Unity engine, which can't be had here: the members called, and a player loop that
+// runs a frame a call. It renders nothing.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -204,10 +204,16 @@ public static class Cursor
     public static bool visible = true;
 }
 
+/// <summary>
+/// Marks a field that the inspector sets.
+/// </summary>
 public class SerializeField : Attribute
 {
 }
 
+/// <summary>
+/// Spaces fields in the inspector.
+/// </summary>
 public class SpaceAttribute : Attribute
 {
 }
