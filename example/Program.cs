@@ -103,8 +103,8 @@ public static class Program
     {
         var gameObject = new GameObject(name);
         gameObject.AddComponent<Button>().onClick.AddListener(onClick);
+        gameObject.AddComponent<Image>();
         var button = gameObject.AddComponent<SelectableButton>();
-        button.myButtonImage = gameObject.AddComponent<Image>();
         button.unselectedColor = new Color(0.3f, 0.3f, 0.3f);
         button.selectedColor = new Color(1f, 0.8f, 0f);
         button.selectedGlowColor = Color.white;

@@ -21,8 +21,8 @@ public class SelectableButton : MonoBehaviour
 
     protected Coroutine glowCoroutine;
 
-    // Start is called before the first frame update
-    void Start()
+    // Awake runs before MainMenu.Start selects a button
+    void Awake()
     {
         if (!myButton)
         {
